@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class explosionScript : MonoBehaviour {
+
+    public GameObject explosionPrefab;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+ 
+       
+ 	void OnTriggerEnter(Collider col)
+	{
+	// Touching the landscape spawns nothing; any other collider spawns one explosion.
+	if(col.tag!="landscape")
+	 {
+	   GameObject explosion = Instantiate(explosionPrefab, transform.position, transform.rotation) as GameObject;
+	 }
+	}
+}
