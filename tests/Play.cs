@@ -17,5 +17,6 @@ static class Play
 
 	public static T Find<T>(string name) where T : Component { return Host.Lookup(name).GetComponent<T>(); }
 	public static bool Shown(string name) { return GameObject.Find(name); }
+	public static int Cars() { return Engine.Objects.Count(g => g.GetComponent<CarControl>()); }
 	public static string[] Texts() { return GUI.controls.Select(c => c.text).ToArray(); }
 }
