@@ -116,7 +116,7 @@ public class Host
 				s.AppendLine("GUITexture " + g.name + " " + new Rect(r.x, Screen.height - r.y - r.height, r.width, r.height));
 			}
 		}
-		foreach (string entry in Engine.TakeLog()) s.AppendLine("log: " + entry);
+		foreach (var entry in Engine.TakeLog().GroupBy(e => e)) s.AppendLine("log: " + entry.Key + (entry.Count() > 1 ? " (" + entry.Count() + " times)" : ""));
 		mainSceneScript race = Race();
 		foreach (GameObject g in Engine.Objects.Where(g => g.GetComponent<CarControl>()).ToList())
 		{

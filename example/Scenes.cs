@@ -149,12 +149,12 @@ public static class Scenes
 		tempCamera.AddComponent<CarCameras>();
 		Resources.Register("tempCamera", tempCamera);
 
-		string[] cars = { "car1RccPrefab", "car2RccPrefab", "car3RccPrefab", "car4RccPrefab", "car4Prefab", "car8Prefab", "car12Prefab" };
-		for (int i = 0; i < cars.Length; i++)
-			Resources.Register("Cars/" + cars[i], Car(cars[i], i, rocket));
+		// A player's car for every carIndex up to 11, and the duel opponents.
+		foreach (string car in Enumerable.Range(1, 12).Select(i => "car" + i + "RccPrefab").Concat(new[] { "car4Prefab", "car8Prefab", "car12Prefab" }))
+			Resources.Register("Cars/" + car, Car(car, rocket));
 	}
 
-	static GameObject Car(string name, int index, GameObject rocket)
+	static GameObject Car(string name, GameObject rocket)
 	{
 		GameObject car = Make(name, null, true, "Car");
 		car.AddComponent<Rigidbody>();
@@ -164,7 +164,6 @@ public static class Scenes
 		car.AddComponent<NetworkView>();
 		car.AddComponent<Collider>();
 		var control = car.AddComponent<CarControl>();
-		control.carIndex = index;
 		control.marker = Make("marker", car);
 		control.marker.AddComponent<Renderer>();
 		control.fire = Make("fire", car, false);

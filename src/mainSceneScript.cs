@@ -107,6 +107,7 @@ public class mainSceneScript : MonoBehaviour {
 	public int locationIndex=0;
 	public int isMultiplayer;
 	public GameObject camera;
+	public bool isButtons=true;
 	void Start () {
 		minimapCamera.SetActive(false);
 		language=PlayerPrefs.GetInt("language");
@@ -125,7 +126,7 @@ public class mainSceneScript : MonoBehaviour {
 			if(PlayerPrefs.GetInt("isButtons")==0){
 				buttonLeft.gameObject.SetActive(false);
 				buttonRight.gameObject.SetActive(false);
-				currentVhicle.GetComponent<CarControl>().isButtons=false;
+				isButtons=false;
 			}
 			else if(PlayerPrefs.GetInt("isButtons")==1){
 			}
@@ -157,6 +158,9 @@ public class mainSceneScript : MonoBehaviour {
 			currentVhicle.GetComponent<CarControl>().marker.GetComponent<Renderer>().material.color=Color.green;
 			currentVhicle.GetComponent<CarControl>().currentWaypointObject=start;
 			currentVhicle.GetComponent<CarControl>().human=true;
+			currentVhicle.GetComponent<CarControl>().isButtons=isButtons;
+			currentVhicle.GetComponent<CarControl>().rocketLauncher.GetComponent<launcherScript>().isHuman=true;
+			currentVhicle.GetComponent<CarControl>().rocketLauncher.GetComponent<launcherScript>().buttonRocket=buttonRocket;
 			camera.transform.position=currentVhicle.transform.position;
 			camera.GetComponent<CarCameras>().target=currentVhicle.transform;
 			camera.transform.position=currentVhicle.transform.position;
@@ -307,8 +311,8 @@ public class mainSceneScript : MonoBehaviour {
 	private void ActivateButtons(bool active){
 		buttonUp.gameObject.SetActive(active);
 		buttonDown.gameObject.SetActive(active);
-		buttonLeft.gameObject.SetActive(active);
-		buttonRight.gameObject.SetActive(active);
+		buttonLeft.gameObject.SetActive(active&&isButtons);
+		buttonRight.gameObject.SetActive(active&&isButtons);
 		buttonHandBrake.gameObject.SetActive(active);
 		healthBar.gameObject.SetActive(active);
 		healthBarColor.gameObject.SetActive(active);
@@ -381,6 +385,9 @@ public class mainSceneScript : MonoBehaviour {
 			currentVhicle=Network.Instantiate(Resources.Load("Cars/car"+(currentVehicleIndex+1)+"RccPrefab"),playerResps[clientRespNumber].transform.position,playerResps[clientRespNumber].transform.rotation,1) as GameObject;
 		}
 		currentVhicle.GetComponent<CarControl>().human=true;
+		currentVhicle.GetComponent<CarControl>().isButtons=isButtons;
+		currentVhicle.GetComponent<CarControl>().rocketLauncher.GetComponent<launcherScript>().isHuman=true;
+		currentVhicle.GetComponent<CarControl>().rocketLauncher.GetComponent<launcherScript>().buttonRocket=buttonRocket;
 		currentVhicle.GetComponent<CarControl>().marker.GetComponent<Renderer>().material.color=Color.green;
 		serverRespNumber++;
 	}

@@ -76,7 +76,7 @@ namespace UnityEngine
 		{
 			double d = radians * 180 / Math.PI % 360;
 			if (d < 0) d += 360;
-			return Math.Abs(d - 360) < 0.0001 ? 0 : (float)d;
+			return Math.Abs(d - 360) < 0.0001 || Math.Abs(d) < 0.0001 ? 0 : (float)d;
 		}
 
 		public static Quaternion Inverse(Quaternion q)
