@@ -169,7 +169,9 @@ public static class Scenes
 		control.fire = Make("fire", car, false);
 		control.smoke = Make("smoke", car, false);
 		control.compas = Make("compas", car, false);
+		control.compas.AddComponent<GUITexture>();
 		control.wrongWayText = Make("wrongWayText", car, false);
+		control.wrongWayText.AddComponent<GUIText>().text = "Wrong way!";
 		control.rewardClip = Clip("reward");
 		control.scoreStyle = Style("scoreStyle");
 		control.buttons = Style("buttons");

@@ -337,6 +337,11 @@ public class CarControl : MonoBehaviour
 		else 
 		derbyBotsAI();	// Навигация в дерби
 		
+		// Both receive the same signed value, so the -2 from the reverse step reaches both.
+		vp.SetAccel(inputTorque);
+        vp.SetBrake(inputTorque);
+        vp.SetSteer(inputSteer);
+		
 		// Bots release the ebrake only during play; the block below re-applies it before the start
 		// and after game over.
 		if(!isGameOver)
@@ -937,11 +942,6 @@ public class CarControl : MonoBehaviour
             isRear = false;
 
         }
-		
-		// Both receive the same signed value, so the -2 from the reverse step reaches both.
-		vp.SetAccel(inputTorque);
-        vp.SetBrake(inputTorque);
-        vp.SetSteer(inputSteer);
 	}
 	
 	

@@ -349,6 +349,7 @@ public class mainSceneScript : MonoBehaviour {
 		currentVhicle.GetComponent<CarControl>().brakeButton=buttonDown;
 		currentVhicle.GetComponent<CarControl>().leftButton=buttonLeft;
 		currentVhicle.GetComponent<CarControl>().rightButton=buttonRight;
+		currentVhicle.GetComponent<CarControl>().handbrakeButton=buttonHandBrake;
 	}
 
 	[RPC]
@@ -753,6 +754,7 @@ public class mainSceneScript : MonoBehaviour {
 					currentVhicle.GetComponent<CarControl>().brakeButton=buttonDown;
 					currentVhicle.GetComponent<CarControl>().leftButton=buttonLeft;
 					currentVhicle.GetComponent<CarControl>().rightButton=buttonRight;
+					currentVhicle.GetComponent<CarControl>().handbrakeButton=buttonHandBrake;
 					for(int i=0;i<botsCount;i++){
 						bots[i].GetComponent<CarControl>().isGameStart=true;
 					}

@@ -50,6 +50,7 @@ namespace UnityEngine
 			pendingLevel = null;
 			quit = false;
 			Time.timeScale = 1;
+			Application.platform = RuntimePlatform.LinuxPlayer;
 			Network.Reset();
 		}
 
@@ -212,7 +213,8 @@ namespace UnityEngine
 	{
 		public static string loadedLevelName { get; internal set; } = "";
 		public static int loadedLevel { get; internal set; }
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		// Not Android on this host; a test may set it.
+		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 
 		public static void LoadLevel(string name)
 		{
