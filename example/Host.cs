@@ -67,7 +67,7 @@ public class Host
 
 	public static mainSceneScript Race() { GameObject g = GameObject.Find("mainSceneObject"); return g ? g.GetComponent<mainSceneScript>() : null; }
 
-	// player, botN, a scene object's name (a clone by its prefab's name too), a child as parent/child.
+	// player, botN, a scene object's name (a clone by its prefab's name too), a child as parent/child, or an object that a script of the parent holds in a field (player/launcher/rocket).
 	public static GameObject Lookup(string name)
 	{
 		string[] path = name.Split('/');
@@ -76,7 +76,8 @@ public class Host
 			: path[0].StartsWith("bot") && race && int.TryParse(path[0].Substring(3), out int n) && n <= race.bots.Count ? race.bots[n - 1]
 			: GameObject.Find(path[0]) ?? GameObject.Find(path[0] + "(Clone)");
 		foreach (string child in path.Skip(1))
-			g = g && g.transform.Find(child) ? g.transform.Find(child).gameObject : null;
+			g = !g ? null : g.transform.Find(child) ? g.transform.Find(child).gameObject
+				: g.GetComponents<Component>().Select(c => c.GetType().GetField(child)?.GetValue(c) as GameObject).FirstOrDefault(f => f);
 		return g;
 	}
 
@@ -116,6 +117,8 @@ public class Host
 				s.AppendLine("GUITexture " + g.name + " " + new Rect(r.x, Screen.height - r.y - r.height, r.width, r.height));
 			}
 		}
+		string[] cameras = Engine.Objects.Where(g => g.GetComponent<Camera>() && g.GetComponent<Camera>().enabled).Select(g => g.name).ToArray();
+		if (cameras.Length > 0) s.AppendLine("cameras on: " + string.Join(", ", cameras));
 		foreach (var entry in Engine.TakeLog().GroupBy(e => e)) s.AppendLine("log: " + entry.Key + (entry.Count() > 1 ? " (" + entry.Count() + " times)" : ""));
 		mainSceneScript race = Race();
 		foreach (GameObject g in Engine.Objects.Where(g => g.GetComponent<CarControl>()).ToList())

@@ -220,6 +220,7 @@ public static class Scenes
 		Placed("failCollider", new Vector3(0, -50, 0), "failCollider");
 		Placed("landscape", Vector3.zero, "landscape").GetComponent<Collider>().isTrigger = false;
 		Placed("zombie", new Vector3(30, 0, 30), "Zombie").GetComponent<Collider>().isTrigger = false;
+		Placed("pedestrian", new Vector3(-30, 0, 150), "Player").GetComponent<Collider>().isTrigger = false;
 
 		GameObject trap = Placed("pushTrap", new Vector3(0, 0, 90));
 		trap.AddComponent<AudioSource>();

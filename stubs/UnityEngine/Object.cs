@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -103,6 +104,8 @@ namespace UnityEngine
 				if (c is T found) return found;
 			return null;
 		}
+
+		public T[] GetComponents<T>() where T : Component { return components.OfType<T>().ToArray(); }
 
 		public T AddComponent<T>() where T : Component, new() { return (T)AddComponent(typeof(T)); }
 
