@@ -29,7 +29,10 @@ public class Host
 		var said = new StringBuilder();
 		switch (a[0])
 		{
-			case "click": GUI.Tap(Point(a[1], a[2])); break;
+			case "click":
+				if (!new Rect(0, 0, Screen.width, Screen.height).Contains(Point(a[1], a[2]))) return "no tap outside the screen\n";
+				GUI.Tap(Point(a[1], a[2]));
+				break;
 			case "press": GUI.Press(rest); break;
 			case "type": GUI.Type(Point(a[1], a[2]), string.Join(" ", a.Skip(3))); break;
 			case "touch": Input.TouchDown(new Vector2(Number(a[1]), Screen.height - Number(a[2]))); break;

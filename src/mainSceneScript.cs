@@ -819,11 +819,11 @@ public class mainSceneScript : MonoBehaviour {
 			if(isMultiplayer==1){
 				if (connected) {
 					if(_visible){
-						GUI.Label( new Rect((Screen.width - 120) / 2, Screen.height / 2 - 35, 120, 30), "Connected: " + Network.connections.Length);
-						if (GUI.Button(new Rect((Screen.width - 100) / 2, Screen.height / 2, 100, 30), "disconnect")) {
+						GUI.Label( new Rect((480 - 120) / 2, 320 / 2 - 35, 120, 30), "Connected: " + Network.connections.Length);
+						if (GUI.Button(new Rect((480 - 100) / 2, 320 / 2, 100, 30), "disconnect")) {
 							Network.Disconnect(200);
 						}
-						if(GUI.Button(new Rect((Screen.width-100)/2,Screen.height/2+35,100,30),"Exit")){
+						if(GUI.Button(new Rect((480-100)/2,320/2+35,100,30),"Exit")){
 							Application.Quit();
 						}
 					}

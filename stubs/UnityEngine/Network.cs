@@ -47,6 +47,7 @@ namespace UnityEngine
 		// Runs the [RPC] method on this object when the mode takes in this peer; buffered calls are kept.
 		public void RPC(string name, RPCMode mode, params object[] args)
 		{
+			Engine.Log("RPC " + name + "(" + string.Join(", ", args) + ") to " + mode);
 			if (mode == RPCMode.AllBuffered || mode == RPCMode.OthersBuffered)
 				Network.buffered.Add(new BufferedRPC { view = this, name = name, args = args, sender = owner });
 			if (mode == RPCMode.Others || mode == RPCMode.OthersBuffered || (mode == RPCMode.Server && !Network.isServer)) return;
@@ -142,6 +143,8 @@ namespace UnityEngine
 			isServer = isClient = false;
 			buffered.Clear();
 			MasterServer.registered.Clear();
+			sendRate = 10;
+			lastSend = 0;
 		}
 
 		public static void RemoveRPCs(NetworkPlayer player) { buffered.RemoveAll(b => b.sender == player); }
