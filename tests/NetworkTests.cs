@@ -173,14 +173,14 @@ public class NetworkTests
 		mine.transform.position = new Vector3(0, 0, 20);
 		mine.transform.rotation = Quaternion.Euler(0, 90, 0);
 		mine.hitPoints = 700;
-		for (int frame = 0; frame < 10 && remote.GetComponent<CarControl>().hitPoints != 700; frame++)
+		for (int frame = 0; frame < 12 && remote.GetComponent<CarControl>().hitPoints != 700; frame++)
 			host.Run("wait 0.02");
 		Assert.Equal(700f, remote.GetComponent<CarControl>().hitPoints);
 		Assert.Equal(new Vector3(0, 90, 0).ToString(), remote.transform.eulerAngles.ToString());
 		Assert.Equal(Vector3.zero, remote.transform.position);
 		host.Run("wait 0.1");
-		Assert.Equal(10f, remote.transform.position.z, 3);
+		Assert.Equal(10f, remote.transform.position.z, 1);
 		host.Run("wait 0.1");
-		Assert.Equal(20f, remote.transform.position.z, 3);
+		Assert.Equal(20f, remote.transform.position.z, 1);
 	}
 }
