@@ -7,19 +7,15 @@ public class CarTests
 	static CarControl Car(string name) { return Play.Find<CarControl>(name); }
 	static VehicleParent Vp(string name) { return Play.Find<VehicleParent>(name); }
 
-	static Host Race(params (string, int)[] prefs)
-	{
-		Host host = Play.Start("race", prefs.Prepend(("botsCount", 1)).ToArray());
-		host.Run("wait 0.1");
-		Assert.All(new[] { "player", "bot1" }, c => Assert.Equal(100000f, Vp(c).ebrakeInput));
-		host.Run("wait 3.4");
-		return host;
-	}
+	static Host Race(params (string, int)[] prefs) { return Play.Race(prefs.Prepend(("botsCount", 1)).ToArray()); }
 
 	[Fact]
 	public void PlayerDrivesWithAxesAndTouchButtons()
 	{
-		Host host = Race();
+		Host host = Play.Start("race", ("botsCount", 1));
+		host.Run("wait 0.1");
+		Assert.All(new[] { "player", "bot1" }, c => Assert.Equal(100000f, Vp(c).ebrakeInput));
+		host.Run("wait 3.4");
 		VehicleParent vp = Vp("player");
 		host.Run("axis Horizontal 0.5");
 		host.Run("axis Accel -0.5");

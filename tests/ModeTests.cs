@@ -3,17 +3,10 @@ using Xunit;
 
 public class ModeTests
 {
-	static Host Race(params (string, int)[] prefs)
-	{
-		Host host = Play.Start("race", prefs);
-		host.Run("wait 3.5");
-		return host;
-	}
-
 	[Fact]
 	public void DeadBotsLowerThePlaceAndThePlayersDeathEndsTheRound()
 	{
-		Host host = Race(("botsCount", 3));
+		Host host = Play.Race(("botsCount", 3));
 		host.Run("enter bot1 failCollider");
 		host.Run("enter bot3 failCollider");
 		host.Run("wait 0.1");
@@ -43,7 +36,7 @@ public class ModeTests
 	[InlineData(4, 0, false, 30, 0, 0)]
 	public void EachModeJudgesAndPaysItsBranch(int mode, int career, bool win, int money, int score, int progress)
 	{
-		Host host = Race(("gameMode", mode), ("careerMode", career), ("botsCount", 1));
+		Host host = Play.Race(("gameMode", mode), ("careerMode", career), ("botsCount", 1));
 		CarControl player = Play.Find<CarControl>("player");
 		player.roundMoney = 30;
 		player.totalAppliedDamage = win ? 2001 : 2000;

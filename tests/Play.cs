@@ -15,6 +15,14 @@ static class Play
 		return new Host(scene);
 	}
 
+	// Starts the race and waits for GO.
+	public static Host Race(params (string key, int value)[] prefs)
+	{
+		Host host = Start("race", prefs);
+		host.Run("wait 3.5");
+		return host;
+	}
+
 	public static T Find<T>(string name) where T : Component { return Host.Lookup(name).GetComponent<T>(); }
 	public static bool Shown(string name) { return GameObject.Find(name); }
 	public static int Cars() { return Engine.Objects.Count(g => g.GetComponent<CarControl>()); }

@@ -7,14 +7,6 @@ public class RaceTests
 	static mainSceneScript Scene() { return Host.Race(); }
 	static CarControl Car(string name) { return Play.Find<CarControl>(name); }
 
-	// Starts the race and waits for GO.
-	static Host Race(params (string, int)[] prefs)
-	{
-		Host host = Play.Start("race", prefs);
-		host.Run("wait 3.5");
-		return host;
-	}
-
 	[Fact]
 	public void RaceStartsWithCarsCountdownAndButtonsAtGo()
 	{
@@ -57,7 +49,7 @@ public class RaceTests
 	[Fact]
 	public void WithoutSteeringButtonsTheRaceStartsAndTheCarTilts()
 	{
-		Host host = Race(("isButtons", 0), ("botsCount", 1));
+		Host host = Play.Race(("isButtons", 0), ("botsCount", 1));
 		Assert.DoesNotContain("NullReferenceException", host.Run("wait 1"));
 		Assert.True(Scene().isGameStart);
 		Assert.False(Play.Shown("buttonLeft") || Play.Shown("buttonRight"));
@@ -72,7 +64,7 @@ public class RaceTests
 	[InlineData(3, "Killed: 0/2", 1)]
 	public void HudShowsWhatTheModeCounts(int mode, string display, int career)
 	{
-		Race(("gameMode", mode), ("careerMode", career), ("botsCount", 1)).Run("wait 2");
+		Play.Race(("gameMode", mode), ("careerMode", career), ("botsCount", 1)).Run("wait 2");
 		Assert.Equal(display, Play.Shown("multiplyDisplay") ? Play.Find<GUIText>("multiplyDisplay").text : "");
 		Assert.Equal(career == 1, Play.Shown("currentMoney"));
 		Assert.Contains("0$", Play.Texts());
@@ -92,7 +84,7 @@ public class RaceTests
 	[Fact]
 	public void PauseStopsTimeAndRestartOrGarageAddTheStuntScore()
 	{
-		Host host = Race(("botsCount", 1), ("playerMoney", 10));
+		Host host = Play.Race(("botsCount", 1), ("playerMoney", 10));
 		host.Run("click 900 110");
 		Assert.True(Play.Shown("pausedMenu"));
 		float time = Time.time;
@@ -119,7 +111,7 @@ public class RaceTests
 	[Fact]
 	public void ResetLiftsTheCarUprightAndComesBackAfterASecond()
 	{
-		Host host = Race(("botsCount", 1));
+		Host host = Play.Race(("botsCount", 1));
 		Transform car = Car("player").transform;
 		car.eulerAngles = new Vector3(30, 90, 10);
 		car.GetComponent<Rigidbody>().velocity = new Vector3(1, 2, 3);

@@ -7,12 +7,7 @@ public class WeaponTests
 {
 	static launcherScript Launcher(string car) { return Play.Find<CarControl>(car).rocketLauncher.GetComponent<launcherScript>(); }
 
-	static Host Race()
-	{
-		Host host = Play.Start("race", ("botsCount", 1));
-		host.Run("wait 3.5");
-		return host;
-	}
+	static Host Race() { return Play.Race(("botsCount", 1)); }
 
 	[Fact]
 	public void PlayerFiresAtTheRadarTargetAndTheExplosionHurtsWhatItTouches()
