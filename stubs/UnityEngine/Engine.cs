@@ -43,9 +43,7 @@ namespace UnityEngine
 		// Clears what an earlier start left: the scene, the log, a pending level, the network and the time scale.
 		public static void Reset()
 		{
-			foreach (GameObject g in scene.ToArray()) Kill(g);
-			scene.Clear();
-			doomed.Clear();
+			ClearScene();
 			log.Clear();
 			pendingLevel = null;
 			quit = false;
@@ -63,9 +61,7 @@ namespace UnityEngine
 				Log("level " + name + " is not in the sources: the scene stays");
 				return false;
 			}
-			foreach (GameObject g in scene.ToArray()) Kill(g);
-			scene.Clear();
-			doomed.Clear();
+			ClearScene();
 			Application.loadedLevelName = name;
 			Application.loadedLevel = sceneNames.IndexOf(name);
 			Time.LevelLoaded();
@@ -73,6 +69,12 @@ namespace UnityEngine
 			foreach (GameObject g in scene.ToArray())
 				if (g.transform.parent == null) AwakenAll(g);
 			return true;
+		}
+
+		static void ClearScene()
+		{
+			foreach (GameObject g in scene.ToArray()) Kill(g);
+			doomed.Clear();
 		}
 
 		public static IEnumerable<GameObject> Objects { get { return scene.Where(g => g.activeInHierarchy); } }
