@@ -1,5 +1,6 @@
 // The host's scenes and prefabs, built in code: only the objects and inspector values that the scripts look up or read, with blank art.
 using System.Linq;
+using System.Reflection;
 using Exploder;
 using Exploder.Demo;
 using UnityEngine;
@@ -50,25 +51,29 @@ public static class Scenes
 	}
 
 	static GUIText Text(string name, bool active = true) { return Make(name, null, active).AddComponent<GUIText>(); }
-	static GUIStyle Style(string name) { return new GUIStyle { name = name }; }
+
+	// Adds a script whose every GUIStyle is a blank one named after its field, as the screen prints it.
+	static T Script<T>(GameObject g) where T : Component, new()
+	{
+		T script = g.AddComponent<T>();
+		foreach (FieldInfo f in typeof(T).GetFields().Where(f => f.FieldType == typeof(GUIStyle)))
+			f.SetValue(script, new GUIStyle { name = f.Name });
+		return script;
+	}
+
 	static AudioClip Clip(string name) { return new AudioClip { name = name }; }
 	static Texture2D Art(string name) { return new Texture2D { name = name }; }
 	static string[] Texts(string english, string russian) { return new[] { english, russian }; }
 
 	static void MainMenu()
 	{
-		var menu = Make("mainMenu").AddComponent<mainMenuScript>();
+		var menu = Script<mainMenuScript>(Make("mainMenu"));
 		menu.mainTexture = Overlay("mainTexture");
-		menu.buttons = Style("buttons");
-		menu.exitButton = Style("exitButton");
-		menu.englishButton = Style("englishButton");
-		menu.russianButton = Style("russianButton");
 		menu.playButton = Texts("Play", "Играть");
 		menu.multiplayer = Texts("Multiplayer", "Мультиплеер");
 		menu.optionsButton = Texts("Options", "Настройки");
 		menu.loadingEffect = Make("loadingEffect");
-		var bonus = Make("bonusButton").AddComponent<buttonBonusScript>();
-		bonus.gameButton = Style("gameButton");
+		var bonus = Script<buttonBonusScript>(Make("bonusButton"));
 		bonus.buttonPositionDimension = new Rect(10, 10, 60, 60);
 		bonus.gameName = "bonusGame";
 		bonus.gameURL = "https://example.org/bonus-game";
@@ -76,13 +81,10 @@ public static class Scenes
 
 	static void Garage()
 	{
-		var garage = Make("garage").AddComponent<changeCarScript>();
+		var garage = Script<changeCarScript>(Make("garage"));
 		garage.carCount = 4;
 		garage.carPrices = new[] { 0, 300, 600, 1000 };
 		garage.carLocked = new[] { 0, 1, 1, 1 };
-		garage.buttonLeft = Style("buttonLeft");
-		garage.buttonRight = Style("buttonRight");
-		garage.buttons = Style("buttons");
 		garage.buttonPrev = Texts("Back", "Назад");
 		garage.buttonNext = Texts("Race", "Гонка");
 		garage.buttonBuy = Texts("Buy", "Купить");
@@ -93,9 +95,6 @@ public static class Scenes
 		garage.sureBuyText = Texts("Buy this car?", "Купить эту машину?");
 		garage.notEnoughText = Texts("Not enough money", "Недостаточно денег");
 		garage.background = Art("background");
-		garage.lockedStyle = Style("lockedStyle");
-		garage.messages = Style("messages");
-		garage.playerMoneyStyle = Style("playerMoneyStyle");
 		garage.circle = Make("circle");
 		garage.click = Clip("click");
 	}
@@ -107,7 +106,7 @@ public static class Scenes
 	{
 		GameObject g = Make("map");
 		g.AddComponent<AudioSource>();
-		var map = g.AddComponent<choseMapScript>();
+		var map = Script<choseMapScript>(g);
 		map.footerUp = Overlay("footerUp");
 		map.footerBottom = Overlay("footerBottom");
 		map.mainTexture = Overlay("mainTexture");
@@ -117,11 +116,6 @@ public static class Scenes
 		var races = Enumerable.Range(0, 18);
 		map.racesDscription = races.Select(i => "Локация " + (i / 6 + 1) + ", гонка " + (i % 6 + 1) + ": " + modesRussian[i % 6]).ToArray();
 		map.racesDscriptionEng = races.Select(i => "Location " + (i / 6 + 1) + ", race " + (i % 6 + 1) + ": " + modes[i % 6]).ToArray();
-		foreach (string name in new[] { "buttonBack", "buttonStart", "location1", "location2", "location3", "location1track1", "location1track2", "location2track1", "location2track2", "location3track1", "location3track2", "lockedLocation" })
-		{
-			typeof(choseMapScript).GetField(name).SetValue(map, Style(name));
-			typeof(choseMapScript).GetField(name + "Eng").SetValue(map, Style(name + "Eng"));
-		}
 		map.click = Clip("click");
 	}
 
@@ -163,7 +157,7 @@ public static class Scenes
 		car.AddComponent<AudioSource>();
 		car.AddComponent<NetworkView>();
 		car.AddComponent<Collider>();
-		var control = car.AddComponent<CarControl>();
+		var control = Script<CarControl>(car);
 		control.marker = Make("marker", car);
 		control.marker.AddComponent<Renderer>();
 		control.fire = Make("fire", car, false);
@@ -173,9 +167,6 @@ public static class Scenes
 		control.wrongWayText = Make("wrongWayText", car, false);
 		control.wrongWayText.AddComponent<GUIText>().text = "Wrong way!";
 		control.rewardClip = Clip("reward");
-		control.scoreStyle = Style("scoreStyle");
-		control.buttons = Style("buttons");
-		control.messageStyle = Style("messageStyle");
 		GameObject launcher = Make("launcher", car);
 		launcher.AddComponent<AudioSource>();
 		var launch = launcher.AddComponent<launcherScript>();
@@ -192,7 +183,7 @@ public static class Scenes
 	{
 		GameObject main = Make("mainSceneObject");
 		main.AddComponent<NetworkView>();
-		var scene = main.AddComponent<mainSceneScript>();
+		var scene = Script<mainSceneScript>(main);
 		GameObject camera = Make("camera");
 		camera.AddComponent<Camera>();
 		camera.AddComponent<AudioListener>();
@@ -263,12 +254,6 @@ public static class Scenes
 		scene.multiplyDisplay = Text("multiplyDisplay");
 		scene.countDownText = Text("countDownText");
 		scene.stuntRewardText = Text("stuntRewardText");
-		scene.buttonPause = Style("buttonPause");
-		scene.buttonReset = Style("buttonReset");
-		scene.buttons = Style("buttons");
-		scene.pauseStyle = Style("pauseStyle");
-		scene.textStyle = Style("textStyle");
-		scene.countDownStyle = Style("countDownStyle");
 		scene.pauseText = Texts("Pause", "Пауза");
 		scene.restartText = Texts("Restart", "Заново");
 		scene.garageText = Texts("Garage", "Гараж");
