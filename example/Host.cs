@@ -122,13 +122,16 @@ public class Host
 		}
 		string[] cameras = Engine.Objects.Where(g => g.GetComponent<Camera>() && g.GetComponent<Camera>().enabled).Select(g => g.name).ToArray();
 		if (cameras.Length > 0) s.AppendLine("cameras on: " + string.Join(", ", cameras));
-		foreach (var entry in Engine.TakeLog().GroupBy(e => e)) s.AppendLine("log: " + entry.Key + (entry.Count() > 1 ? " (" + entry.Count() + " times)" : ""));
 		mainSceneScript race = Race();
+		string Who(GameObject g) { return race && g == race.currentVhicle ? "player" : race && race.bots.Contains(g) ? "bot" + (race.bots.IndexOf(g) + 1) : g.name; }
+		foreach (CarCameras follow in Engine.Objects.Select(g => g.GetComponent<CarCameras>()).Where(f => f && f.enabled && f.target).ToList())
+			s.AppendLine("follow camera " + follow.name + " at " + follow.transform.position + " on " + Who(follow.target.gameObject) + (follow.isGameOver ? " (stopped: game over)" : ""));
+		foreach (var entry in Engine.TakeLog().GroupBy(e => e)) s.AppendLine("log: " + entry.Key + (entry.Count() > 1 ? " (" + entry.Count() + " times)" : ""));
 		foreach (GameObject g in Engine.Objects.Where(g => g.GetComponent<CarControl>()).ToList())
 		{
 			CarControl car = g.GetComponent<CarControl>();
 			VehicleParent vp = g.GetComponent<VehicleParent>();
-			string who = race && g == race.currentVhicle ? "player" : race && race.bots.Contains(g) ? "bot" + (race.bots.IndexOf(g) + 1) : g.name;
+			string who = Who(g);
 			s.AppendLine(string.Format(CultureInfo.InvariantCulture, "car {0}{1} at {2} hitPoints {3} roundMoney {4} lap {5} isAlife {6} | accel {7} brake {8} steer {9} ebrake {10}",
 				who, who == g.name ? "" : " " + g.name, g.transform.position, car.hitPoints, car.roundMoney, car.lap, car.isAlife, vp.accelInput, vp.brakeInput, vp.steerInput, vp.ebrakeInput));
 		}

@@ -102,7 +102,7 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void KeyCStepsThroughTheCamerasAndWraps()
+	public void KeyCStepsThroughTheCamerasAndTheFollowCameraStopsAtGameOver()
 	{
 		Host host = Race();
 		string[] Enabled() { return GameObject.Find("cameraControl").GetComponent<cameraControl>().cameras.Where(c => c.GetComponent<Camera>().enabled).Select(c => c.name).ToArray(); }
@@ -110,7 +110,10 @@ public class WeaponTests
 		Assert.Equal(new[] { "camera2" }, Enabled());
 		host.Run("key c");
 		Assert.Equal(new[] { "camera1" }, Enabled());
-		host.Run("key C");
+		Assert.Contains("follow camera camera at (0, 3, -6) on player\n", host.Run("key C"));
 		Assert.Equal(new[] { "camera2" }, Enabled());
+		host.Run("click 60 298");
+		Assert.Contains("follow camera camera at (0, 6, -6) on player\n", host.Run("wait 0.1"));
+		Assert.Contains("follow camera camera at (0, 6, -6) on player (stopped: game over)", host.Run("enter pedestrian looseTrigger"));
 	}
 }
