@@ -51,6 +51,7 @@ public class NetworkTests
 		string screen = host.Run("press Connect");
 		Assert.True(Network.isClient);
 		Assert.Equal(1, Scene().clientRespNumber);
+		Assert.Equal(new Vector3(0, 0, 10), Scene().currentVhicle.transform.position);
 		Assert.Contains("log: connected to 127.0.0.1:5300", screen);
 		Assert.Contains("log: RPC playersCount(1) to All", screen);
 	}
@@ -65,9 +66,9 @@ public class NetworkTests
 		Assert.Contains("Direct Connect", Play.Texts());
 		host.Run("type 640 300 5302");
 		host.Run("type 300 300 localhost");
-		Assert.Contains("log: RPC playersCount(1) to All", host.Run("click 800 300"));
-		Assert.True(Network.isClient);
-		Assert.Equal(0, Scene().connectedPlayers);
+		Assert.Contains("log: no server at localhost:5302", host.Run("click 800 300"));
+		Assert.False(Network.isClient);
+		Assert.Contains("Direct Connect", Play.Texts());
 		host.Run("click 100 590");
 		Assert.Equal("garage", Application.loadedLevelName);
 	}
@@ -100,8 +101,11 @@ public class NetworkTests
 	public void AClientWaitsForPlayersOnceTheServersLevelReachesIt()
 	{
 		Host host = Lobby();
-		host.Run("click 800 300");
-		Scene().GetComponent<NetworkView>().RPC("SetLevel", RPCMode.All, 0);
+		host.Run("click 800 110");
+		Application.LoadLevel("race");
+		host.Run("wait 0.02");
+		Assert.Contains("log: buffered RPC SetLevel(0) reaches mainSceneObject", host.Run("click 800 300"));
+		Assert.True(Network.isClient);
 		host.Run("wait 0.02");
 		Assert.Contains("Waiting for players...", Play.Texts());
 		Assert.DoesNotContain("Start Game", Play.Texts());
@@ -134,6 +138,7 @@ public class NetworkTests
 		Assert.False(Network.isServer);
 		Assert.Contains("Create Game", Play.Texts());
 		Assert.True(GameObject.Find("camera").GetComponent<Camera>().enabled);
+		Assert.Contains("log: no server at 127.0.0.1:5300", host.Run("click 800 300"));
 		Lobby().Run("click 800 110");
 		Scene()._visible = true;
 		host.Run("wait 0.02");

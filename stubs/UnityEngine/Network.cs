@@ -51,7 +51,12 @@ namespace UnityEngine
 			if (mode == RPCMode.AllBuffered || mode == RPCMode.OthersBuffered)
 				Network.buffered.Add(new BufferedRPC { view = this, name = name, args = args, sender = owner });
 			if (mode == RPCMode.Others || mode == RPCMode.OthersBuffered || (mode == RPCMode.Server && !Network.isServer)) return;
-			foreach (Component c in gameObject.components.ToArray())
+			Run(gameObject, name, args);
+		}
+
+		internal static void Run(GameObject target, string name, object[] args)
+		{
+			foreach (Component c in target.components.ToArray())
 			{
 				MethodInfo method = Engine.Method(c.GetType(), name);
 				if (method != null && method.IsDefined(typeof(RPC))) Engine.Invoke(c, method, args);
@@ -104,11 +109,11 @@ namespace UnityEngine
 			Engine.Broadcast("OnServerInitialized", null);
 		}
 
-		// Only an address on this machine answers.
+		// Only this program's server answers: an address on this machine, on the port it listens on while it is up.
 		public static void Connect(string ip, int remotePort)
 		{
 			IPAddress address;
-			if (ip != "localhost" && !(IPAddress.TryParse(ip, out address) && IPAddress.IsLoopback(address)))
+			if (port == 0 || remotePort != port || (ip != "localhost" && !(IPAddress.TryParse(ip, out address) && IPAddress.IsLoopback(address))))
 			{
 				Engine.Log("no server at " + ip + ":" + remotePort);
 				return;
@@ -117,6 +122,13 @@ namespace UnityEngine
 			isClient = true;
 			Engine.Log("connected to " + ip + ":" + remotePort);
 			Engine.Broadcast("OnConnectedToServer", null);
+			// The joining client gets the server's buffered calls, on the current scene's object named as the view that sent each.
+			foreach (BufferedRPC call in buffered.ToList())
+				if (Engine.Find(call.view.name) is GameObject target)
+				{
+					Engine.Log("buffered RPC " + call.name + "(" + string.Join(", ", call.args) + ") reaches " + target.name);
+					NetworkView.Run(target, call.name, call.args);
+				}
 		}
 
 		public static void Connect(HostData host) { Connect(host.ip[0], host.port); }
@@ -125,6 +137,7 @@ namespace UnityEngine
 		{
 			if (isServer) MasterServer.registered.Clear();
 			isServer = isClient = false;
+			port = 0;
 			buffered.Clear();
 			Engine.Log("disconnected");
 			Engine.Broadcast("OnDisconnectedFromServer", NetworkDisconnection.Disconnected);
@@ -141,6 +154,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			isServer = isClient = false;
+			port = 0;
 			buffered.Clear();
 			MasterServer.registered.Clear();
 			sendRate = 10;
