@@ -163,6 +163,8 @@ public class CarControl : MonoBehaviour
 	{
 		
 		 vp = GetComponent<VehicleParent>();
+		 // A remote copy stays where it was made until its first sync packet arrives.
+		 syncStartPosition = syncEndPosition = transform.position;
 		 levelName = Application.loadedLevelName;
 		
         
@@ -381,7 +383,7 @@ public class CarControl : MonoBehaviour
 			
 		}
 		
-		if(hitPoints < 200f)
+		else if(hitPoints < 200f)
 		{
 			
 			smoke.SetActive(true);		}
@@ -514,15 +516,15 @@ public class CarControl : MonoBehaviour
 
 
 
-		// Held buttons are darkened in the touch loop. Here they return to the released alpha
-		// whenever throttle is not positive.
+		// Held buttons are darkened in the touch loop. Here the throttle button returns to the
+		// released alpha whenever throttle is not positive, the brake button whenever it is not negative.
 		if (throttleButton != null && throttleInput < Mathf.Epsilon)
 		{
 			Color c = throttleButton.color;
 			c.a = alphaButtonReleased;
 			throttleButton.color = c;
 		}
-		if (brakeButton != null && throttleInput < Mathf.Epsilon)
+		if (brakeButton != null && throttleInput > -Mathf.Epsilon)
 		{
 			Color c = brakeButton.color;
 			c.a = alphaButtonReleased;
@@ -677,13 +679,13 @@ public class CarControl : MonoBehaviour
 		
 		// Any checkpoint other than the expected one shows the wrong-way hint, but only more than
 		// 1 s after the last correct checkpoint.
-		if (col.tag == "checkpoint" && col.gameObject != currentWaypointObject.gameObject && human && Time.time > waypointTime+1f && compas) // Если человек проехал контрольную точку в неправильном направлении
+		if (col.tag == "checkpoint" && col.gameObject != currentWaypointObject && human && Time.time > waypointTime+1f && compas) // Если человек проехал контрольную точку в неправильном направлении
 		{
 				compas.SetActive(true);
 				wrongWayText.gameObject.SetActive(true);
 		}
 		
-		if (col.tag == "checkpoint" && col.gameObject == currentWaypointObject.gameObject)
+		if (col.tag == "checkpoint" && col.gameObject == currentWaypointObject)
         {
 
 			{
@@ -867,7 +869,7 @@ public class CarControl : MonoBehaviour
            }
 		  }
 
-            if(RelativeWaypointPosition.magnitude < 5) // При достижении очередной точки - ее ссылка заменяется на новую рандомно
+            if(!isRear && RelativeWaypointPosition.magnitude < 5) // При достижении очередной точки - ее ссылка заменяется на новую рандомно
 			{
 			// Rerolls up to eight times while the picked car is dead; the final pick may still be
 			// a dead car.

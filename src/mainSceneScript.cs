@@ -417,7 +417,7 @@ public class mainSceneScript : MonoBehaviour {
 			// Minimap camera hovers 100 units above the car with a 90 degree pitch, looking
 			// straight down.
 			minimapCamera.transform.position=new Vector3(currentVhicle.transform.position.x,currentVhicle.transform.position.y+100,currentVhicle.transform.position.z);
-			minimapCamera.transform.rotation=Quaternion.Euler(90,currentVhicle.transform.localRotation.y,currentVhicle.transform.rotation.z);
+			minimapCamera.transform.rotation=Quaternion.Euler(90,currentVhicle.transform.eulerAngles.y,currentVhicle.transform.rotation.z);
 		}
 		getCarAlife();
 		startFinish();
@@ -428,7 +428,7 @@ public class mainSceneScript : MonoBehaviour {
 			// Offline the minimap follows the car every frame. Online this is done in the
 			// connected block above.
 			minimapCamera.transform.position=new Vector3(currentVhicle.transform.position.x,currentVhicle.transform.position.y+100,currentVhicle.transform.position.z);
-			minimapCamera.transform.rotation=Quaternion.Euler(90,currentVhicle.transform.localRotation.y,currentVhicle.transform.rotation.z);
+			minimapCamera.transform.rotation=Quaternion.Euler(90,currentVhicle.transform.eulerAngles.y,currentVhicle.transform.rotation.z);
 		}
 	}
 
@@ -591,7 +591,7 @@ public class mainSceneScript : MonoBehaviour {
 								playerLooseEng.pixelInset=new Rect(-Screen.width/4,-Screen.height/4,Screen.width/2,Screen.height/2);
 								playerLooseEng.gameObject.SetActive(true);
 							}
-							if(careerMode==0){
+							if(careerMode==1){
 								PlayerPrefs.SetInt("playerMoney",PlayerPrefs.GetInt("playerMoney")+currentVhicle.GetComponent<CarControl>().roundMoney);
 								roundMoneyText.text="Bonus: +"+currentVhicle.GetComponent<CarControl>().roundMoney.ToString()+"$";
 								roundMoneyText.gameObject.SetActive(true);
@@ -614,7 +614,7 @@ public class mainSceneScript : MonoBehaviour {
 								playerWinEng.pixelInset=new Rect(-Screen.width/4,-Screen.height/4,Screen.width/2,Screen.height/2);
 								playerWinEng.gameObject.SetActive(true);
 							}
-							if(careerMode==0){
+							if(careerMode==1){
 								PlayerPrefs.SetInt("playerMoney",PlayerPrefs.GetInt("playerMoney")+150);
 								PlayerPrefs.SetInt("playerMoney",PlayerPrefs.GetInt("playerMoney")+currentVhicle.GetComponent<CarControl>().roundMoney);
 								PlayerPrefs.SetInt("playerScore",PlayerPrefs.GetInt("playerScore")+5);
@@ -634,7 +634,7 @@ public class mainSceneScript : MonoBehaviour {
 								playerLooseEng.pixelInset=new Rect(-Screen.width/4,-Screen.height/4,Screen.width/2,Screen.height/2);
 								playerLooseEng.gameObject.SetActive(true);
 							}
-							if(careerMode==0){
+							if(careerMode==1){
 								PlayerPrefs.SetInt("playerMoney",PlayerPrefs.GetInt("playerMoney")+currentVhicle.GetComponent<CarControl>().roundMoney);
 								roundMoneyText.text="Bonus: +"+currentVhicle.GetComponent<CarControl>().roundMoney.ToString()+"$";
 								roundMoneyText.gameObject.SetActive(true);
@@ -656,7 +656,7 @@ public class mainSceneScript : MonoBehaviour {
 								playerWinEng.pixelInset=new Rect(-Screen.width/4,-Screen.height/4,Screen.width/2,Screen.height/2);
 								playerWinEng.gameObject.SetActive(true);
 							}
-							if(careerMode==0){
+							if(careerMode==1){
 								PlayerPrefs.SetInt("playerMoney",PlayerPrefs.GetInt("playerMoney")+150);
 								PlayerPrefs.SetInt("playerMoney",PlayerPrefs.GetInt("playerMoney")+currentVhicle.GetComponent<CarControl>().roundMoney);
 								PlayerPrefs.SetInt("playerScore",PlayerPrefs.GetInt("playerScore")+5);
@@ -676,7 +676,7 @@ public class mainSceneScript : MonoBehaviour {
 								playerLooseEng.pixelInset=new Rect(-Screen.width/4,-Screen.height/4,Screen.width/2,Screen.height/2);
 								playerLooseEng.gameObject.SetActive(true);
 							}
-							if(careerMode==0){
+							if(careerMode==1){
 								PlayerPrefs.SetInt("playerMoney",PlayerPrefs.GetInt("playerMoney")+currentVhicle.GetComponent<CarControl>().roundMoney);
 								roundMoneyText.text="Bonus: +"+currentVhicle.GetComponent<CarControl>().roundMoney.ToString()+"$";
 								roundMoneyText.gameObject.SetActive(true);

@@ -29,11 +29,12 @@ public class ModeTests
 	[InlineData(1, 1, true, 180, 0, 1)]
 	[InlineData(1, 1, false, 30, 0, 0)]
 	[InlineData(2, 1, true, 180, 5, 1)]
-	[InlineData(2, 0, false, 30, 0, 0)]
-	[InlineData(3, 0, true, 180, 5, 1)]
-	[InlineData(3, 0, false, 30, 0, 0)]
-	[InlineData(4, 0, true, 180, 5, 1)]
-	[InlineData(4, 0, false, 30, 0, 0)]
+	[InlineData(2, 1, false, 30, 0, 0)]
+	[InlineData(3, 1, true, 180, 5, 1)]
+	[InlineData(3, 1, false, 30, 0, 0)]
+	[InlineData(4, 1, true, 180, 5, 1)]
+	[InlineData(4, 1, false, 30, 0, 0)]
+	[InlineData(4, 0, true, 0, 0, 0)]
 	public void EachModeJudgesAndPaysItsBranch(int mode, int career, bool win, int money, int score, int progress)
 	{
 		Host host = Play.Race(("gameMode", mode), ("careerMode", career), ("botsCount", 1));
@@ -56,7 +57,7 @@ public class ModeTests
 		Assert.Equal(money, PlayerPrefs.GetInt("playerMoney"));
 		Assert.Equal(score, PlayerPrefs.GetInt("playerScore"));
 		Assert.Equal(progress, PlayerPrefs.GetInt("careerProgress"));
-		Assert.Equal("Bonus: +30$", Play.Find<GUIText>("roundMoneyText").text);
+		Assert.Equal(money > 0 ? "Bonus: +30$" : "", Play.Shown("roundMoneyText") ? Play.Find<GUIText>("roundMoneyText").text : "");
 		host.Run("click 580 420");
 		Assert.Equal("garage", Application.loadedLevelName);
 	}
