@@ -21,8 +21,8 @@ public class buttonBonusScript : MonoBehaviour
 		{
 		// Scales the GUI so rectangles laid out for a 480x320 screen fill the real screen; on
 		// 960x640 the scale is (2, 2, 1).
-		Vector3 s1 = new Vector3(Screen.width / screenWidth , Screen.height / screenHeight, 1);
-		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, s1);
+		Vector3 scale = new Vector3(Screen.width / screenWidth , Screen.height / screenHeight, 1);
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
 		}
 
 	void OnGUI ()

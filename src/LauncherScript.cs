@@ -11,7 +11,7 @@ public bool isHuman;
 public int rocketsCount = 1;
 public bool isLaunch;
 public float reloadTime = 3.0f;
-float tempTime;
+float lastShotTime;
 public GameObject radar;
 public GUITexture buttonRocket;
 	// Use this for initialization
@@ -36,7 +36,7 @@ public GUITexture buttonRocket;
 			}
 			// After reloadTime seconds from the last shot the launcher and rocket are reset, so
 			// the same rocket object is reused.
-			if (Time.time > tempTime + reloadTime && rocket)
+			if (Time.time > lastShotTime + reloadTime && rocket)
 				{
 				isLaunch = false;
 				isActive = true;
@@ -89,7 +89,7 @@ public GUITexture buttonRocket;
 public void Shot ()
 		{
 		GetComponent<AudioSource>().PlayOneShot(launchSound, 1);
-		tempTime = Time.time;
+		lastShotTime = Time.time;
 		// This flips isActive instead of setting it false, so a Shot call while inactive makes the
 		// launcher active again.
 		isActive = !isActive;

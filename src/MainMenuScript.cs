@@ -99,8 +99,8 @@ public GameObject loadingEffect;
 
 	void AutoResize(float screenWidth, float screenHeight)
 		{
-		Vector3 s1 = new Vector3(Screen.width / screenWidth , Screen.height / screenHeight, 1);
-		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, s1);
+		Vector3 scale = new Vector3(Screen.width / screenWidth , Screen.height / screenHeight, 1);
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
 		}
 
 

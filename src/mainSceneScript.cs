@@ -95,7 +95,7 @@ public class mainSceneScript : MonoBehaviour {
 	public GUIStyle textStyle;
 	public int serverRespNumber=0;
 	public int clientRespNumber=0;
-	private float tempTime=0;
+	private float lastHostListRequestTime=0;
 
 	public bool isServer=false;
 	public bool isGameStart=false;
@@ -868,11 +868,11 @@ public class mainSceneScript : MonoBehaviour {
 						}
 					}
 				}else{
-					if(Time.time>tempTime+2){
+					if(Time.time>lastHostListRequestTime+2){
 						// Host list is refreshed every 2 s. The game type string must match the
 						// one used in RegisterHost or no hosts appear.
 						MasterServer.RequestHostList("tricks5multi");
-						tempTime=Time.time;
+						lastHostListRequestTime=Time.time;
 					}
 					GUI.Box(new Rect(10, 10, 460, 80),string.Empty);
 					GUI.Label(new Rect(160,20,160,20),"Create Game",textStyle);

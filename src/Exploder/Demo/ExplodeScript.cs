@@ -27,14 +27,14 @@ public AudioClip explosionSound;
 public float force = 10;
 public float radius = 1;
 	public int fragments = 10;
-int i;
+int physicsSteps;
 
 	void FixedUpdate ()
 		{
-		i ++;
+		physicsSteps ++;
 		// The collider stays on for the first physics step only, so it can hit nearby objects once
 		// and then stops affecting them.
-		if (i > 1)
+		if (physicsSteps > 1)
 			{
 			GetComponent<CapsuleCollider>().enabled = false;
 			}
