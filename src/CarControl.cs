@@ -154,8 +154,6 @@ public class CarControl : MonoBehaviour
 		
 		mainObject = GameObject.Find("mainSceneObject");
 		
-		gameMode = PlayerPrefs.GetInt("gameMode");
-		
 		
 	}
 

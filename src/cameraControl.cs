@@ -18,7 +18,7 @@ public class cameraControl : MonoBehaviour {
 	
 	public void ChangeCamera() { 
 		// Advances to the next camera and wraps to index 0 after the last, so with 3 cameras the
-		// order is 0, 1, 2, 0. An empty array throws at line 34.
+		// order is 0, 1, 2, 0. An empty array throws.
 		if (camNumber < cameras.Length - 1) { 
 			camNumber = camNumber + 1; 
 		} else {

@@ -161,7 +161,7 @@ public class changeCarScript : MonoBehaviour {
 	}
 
 	void AutoResize(float screenWidth, float screenHeight) {//Auto resize the screen
-		Vector3 scale = new Vector3((float)Screen.width / screenWidth, (float)Screen.height / screenHeight, 1);
+		Vector3 scale = new Vector3(Screen.width / screenWidth, Screen.height / screenHeight, 1);
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
 	}
 

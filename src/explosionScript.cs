@@ -19,7 +19,7 @@ public class explosionScript : MonoBehaviour {
 	// Touching the landscape spawns nothing; any other collider spawns one explosion.
 	if(col.tag!="landscape")
 	 {
-	   GameObject explosion = Instantiate(explosionPrefab, transform.position, transform.rotation) as GameObject;
+	   Instantiate(explosionPrefab, transform.position, transform.rotation);
 	 }
 	}
 }

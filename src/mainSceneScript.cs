@@ -697,7 +697,7 @@ public class mainSceneScript : MonoBehaviour {
 	
 	void AutoResize(float screenWidth, float screenHeight)
 	{
-		Vector3 scale = new Vector3((float)Screen.width / screenWidth, (float)Screen.height / screenHeight, 1);
+		Vector3 scale = new Vector3(Screen.width / screenWidth, Screen.height / screenHeight, 1);
 		// IMGUI coordinates here are laid out for 480x320 and scaled to the real screen. On
 		// 960x640 both axes scale by 2.
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
@@ -915,8 +915,7 @@ public class mainSceneScript : MonoBehaviour {
 						var name = element.gameName + " " + element.connectedPlayers + " / " + element.playerLimit;
 						GUILayout.Label(name);
 						GUILayout.Space(5);
-						string hostInfo;
-						hostInfo = "[";
+						string hostInfo = "[";
 						foreach (var host in element.ip)
 							hostInfo = hostInfo + host + ":" + element.port + " ";
 						hostInfo = hostInfo + "]";
